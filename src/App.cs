@@ -1,0 +1,10 @@
+namespace jafna5
+{
+    public class App : Application
+    {
+        protected override Window CreateWindow(IActivationState activationState)
+        {
+            return new Window(new MainPage());
+        }
+    }
+}
