@@ -1,15 +1,85 @@
+using System.Globalization;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace jafna5.Tests
 {
     public class MainPageTests
     {
+        static readonly string[] Forms =
+        {
+            "a x - 1 / b + ( c x + d ) / f = g x / h",
+            "( a - b x ) / c - d = f x / g + h x"
+        };
+
         // Starts the app as a platform does: MauiProgram, its IApplication, then CreateWindow.
         static MainPage Start()
         {
             var app = MauiProgram.CreateMauiApp();
             var window = (Window)app.Services.GetRequiredService<IApplication>().CreateWindow(null);
             return (MainPage)window.Page;
+        }
+
+        // About 1 in 400 equations of the first form has no single solution: the test then
+        // starts again with a new app.
+        static void Run(Action<MainPage> test)
+        {
+            while (true)
+            {
+                try
+                {
+                    test(Start());
+                    return;
+                }
+                catch (NotFiniteNumberException)
+                {
+                }
+            }
+        }
+
+        static void Click(MainPage page, string name) => ((IButton)page.FindByName<Button>(name)).Clicked();
+
+        static string Text(MainPage page, string name) => page.FindByName<Label>(name).Text;
+
+        static string[] Shown(MainPage page) =>
+            page.FindByName<HorizontalStackLayout>("EquationRow").Select(view => ((Label)view).Text).ToArray();
+
+        // Clicks B1, checks that the shown equation has one of the two forms with digits 1 to 9 in
+        // the letters' places, and solves it: both sides are linear in x, so their difference at
+        // x = 0 and x = 1 gives x. Rounded to eight decimals, an x that lies halfway at the third
+        // decimal stays exactly halfway, as the page's quotient of whole numbers does.
+        static double Next(MainPage page)
+        {
+            Click(page, "B1");
+            var shown = Shown(page);
+            var form = Forms.Single(f => f.Split(' ').Length == shown.Length).Split(' ');
+            var v = new Dictionary<string, double>();
+            for (int i = 0; i < form.Length; i++)
+            {
+                if (form[i].Length == 1 && char.IsLetter(form[i][0]) && form[i] != "x")
+                {
+                    v[form[i]] = int.Parse(shown[i]);
+                    Assert.InRange(v[form[i]], 1, 9);
+                }
+                else
+                {
+                    Assert.Equal(form[i], shown[i]);
+                }
+            }
+            Func<double, double> difference = form.Length == 20
+                ? x => v["a"] * x - 1 / v["b"] + (v["c"] * x + v["d"]) / v["f"] - v["g"] * x / v["h"]
+                : x => (v["a"] - v["b"] * x) / v["c"] - v["d"] - (v["f"] * x / v["g"] + v["h"] * x);
+            // A slope that is not zero is at least 1/81; one that is zero but for rounding leaves
+            // no single solution.
+            var slope = difference(1) - difference(0);
+            if (Math.Abs(slope) < 1e-9)
+                throw new NotFiniteNumberException(slope);
+            return Math.Round(-difference(0) / slope, 8);
+        }
+
+        static void Answer(MainPage page, double answer)
+        {
+            page.FindByName<Entry>("Entry1").Text = answer.ToString(CultureInfo.InvariantCulture);
+            Click(page, "B2");
         }
 
         [Fact]
@@ -19,6 +89,71 @@ namespace jafna5.Tests
 
             Assert.Equal("1", page.FindByName<Entry>("Entry2").Text);
             Assert.True(page.FindByName<Button>("B1").IsEnabled);
+        }
+
+        [Fact]
+        public void NewExerciseShowsAnEquationAndLocksB1()
+        {
+            Run(page =>
+            {
+                Next(page);
+
+                Assert.Equal("0", page.FindByName<Entry>("Entry1").Text);
+                Assert.False(page.FindByName<Button>("B1").IsEnabled);
+                Assert.True(page.FindByName<Button>("B2").IsEnabled);
+            });
+        }
+
+        [Fact]
+        public void CheckCountsTheRoundedSolutionRight()
+        {
+            Run(page =>
+            {
+                var x = Math.Round(Next(page), 3);
+                Answer(page, x);
+
+                Assert.Equal("10", Text(page, "Eink"));
+                Assert.StartsWith("x = ", Text(page, "SolutionLabel"));
+                Assert.Equal(x, double.Parse(Text(page, "SolutionLabel").Substring(4)));
+                Assert.False(page.FindByName<Button>("B1").IsEnabled);
+                Assert.False(page.FindByName<Button>("B2").IsEnabled);
+            });
+        }
+
+        [Fact]
+        public void GradeIsRightAnswersOutOfTheNumberOfExercises()
+        {
+            Run(page =>
+            {
+                page.FindByName<Entry>("Entry2").Text = "3";
+                var offsets = new[] { 0, 1, 0 };
+                var grades = new[] { 3.33, 3.33, 6.67 };
+                for (int i = 0; i < 3; i++)
+                {
+                    var x = Next(page);
+                    Assert.Equal("", Text(page, "SolutionLabel"));
+                    Answer(page, Math.Round(x, 3) + offsets[i]);
+
+                    Assert.Equal(grades[i], double.Parse(Text(page, "Eink")));
+                    Assert.Equal(i < 2, page.FindByName<Button>("B1").IsEnabled);
+                }
+            });
+        }
+
+        [Fact]
+        public void LockedButtonsKeepTheEquationAndCountAnAnswerOnce()
+        {
+            Run(page =>
+            {
+                var x = Next(page);
+                var shown = Shown(page);
+                Click(page, "B1");
+                Assert.Equal(shown, Shown(page));
+
+                Answer(page, Math.Round(x, 3));
+                Click(page, "B2");
+                Assert.Equal("10", Text(page, "Eink"));
+            });
         }
     }
 }
