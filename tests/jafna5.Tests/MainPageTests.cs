@@ -55,7 +55,7 @@ namespace jafna5.Tests
             var v = new Dictionary<string, double>();
             for (int i = 0; i < form.Length; i++)
             {
-                if (form[i].Length == 1 && char.IsLetter(form[i][0]) && form[i] != "x")
+                if ("abcdfgh".Contains(form[i]))
                 {
                     v[form[i]] = int.Parse(shown[i]);
                     Assert.InRange(v[form[i]], 1, 9);
