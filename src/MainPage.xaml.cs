@@ -20,6 +20,7 @@ namespace jafna5
             InitializeComponent();
 
             Entry2.Text = "1";
+            fjd = 1;
             hitt = 0;
             rettsv = 0;
             eink = 0;
@@ -39,7 +40,8 @@ namespace jafna5
         {
             Entry1.Text = "0";
             B2.IsEnabled = true;
-            fjd = int.Parse(Entry2.Text);
+            // A count that is no whole number keeps the last one.
+            fjd = int.TryParse(Entry2.Text, out int n) ? n : fjd;
             hitt++;
             a = rnd.Next(1, 10);
             b = rnd.Next(1, 10);
@@ -51,6 +53,12 @@ namespace jafna5
 
             // Gives 1 or 2.
             equationType = rnd.Next(1, 3);
+
+            // The first form has no single solution when a*f*h + c*h == g*f; another g gives one.
+            while (equationType == 1 && a * f * h + c * h == g * f)
+            {
+                g = rnd.Next(1, 10);
+            }
 
             EquationRow.Children.Clear();
 
@@ -137,10 +145,13 @@ namespace jafna5
 
 
 
-            fjd = int.Parse(Entry2.Text);
-            utkoma = double.Parse(Entry1.Text, CultureInfo.InvariantCulture);
+            fjd = int.TryParse(Entry2.Text, out int n) ? n : fjd;
             // The answer counts only if it equals x rounded to three decimals; the invariant
-            // culture requires a dot separator.
+            // culture requires a dot separator, and a text that is no number counts as wrong.
+            if (!double.TryParse(Entry1.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out utkoma))
+            {
+                utkoma = double.NaN;
+            }
             if (utkoma == rounded)
             {
                 // sjir svar verið rétt

@@ -19,23 +19,6 @@ namespace jafna5.Tests
             return (MainPage)window.Page;
         }
 
-        // About 1 in 400 equations of the first form has no single solution: the test then
-        // starts again with a new app.
-        static void Run(Action<MainPage> test)
-        {
-            while (true)
-            {
-                try
-                {
-                    test(Start());
-                    return;
-                }
-                catch (NotFiniteNumberException)
-                {
-                }
-            }
-        }
-
         static void Click(MainPage page, string name) => ((IButton)page.FindByName<Button>(name)).Clicked();
 
         static string Text(MainPage page, string name) => page.FindByName<Label>(name).Text;
@@ -71,8 +54,7 @@ namespace jafna5.Tests
             // A slope that is not zero is at least 1/81; one that is zero but for rounding leaves
             // no single solution.
             var slope = difference(1) - difference(0);
-            if (Math.Abs(slope) < 1e-9)
-                throw new NotFiniteNumberException(slope);
+            Assert.InRange(Math.Abs(slope), 1e-9, double.MaxValue);
             return Math.Round(-difference(0) / slope, 8);
         }
 
@@ -94,66 +76,79 @@ namespace jafna5.Tests
         [Fact]
         public void NewExerciseShowsAnEquationAndLocksB1()
         {
-            Run(page =>
+            var page = Start();
+            // Next checks that each equation has a single solution; without a check of the
+            // coefficients about one in 430 had none, so 3000 of them find it all but surely.
+            page.FindByName<Entry>("Entry2").Text = "3000";
+            for (int i = 0; i < 3000; i++)
             {
-                Next(page);
+                var x = Next(page);
 
                 Assert.Equal("0", page.FindByName<Entry>("Entry1").Text);
                 Assert.False(page.FindByName<Button>("B1").IsEnabled);
                 Assert.True(page.FindByName<Button>("B2").IsEnabled);
-            });
+                Answer(page, x);
+            }
         }
 
         [Fact]
         public void CheckCountsTheRoundedSolutionRight()
         {
-            Run(page =>
-            {
-                var x = Math.Round(Next(page), 3);
-                Answer(page, x);
+            var page = Start();
+            var x = Math.Round(Next(page), 3);
+            Answer(page, x);
 
-                Assert.Equal("10", Text(page, "Eink"));
-                Assert.StartsWith("x = ", Text(page, "SolutionLabel"));
-                Assert.Equal(x, double.Parse(Text(page, "SolutionLabel").Substring(4)));
-                Assert.False(page.FindByName<Button>("B1").IsEnabled);
-                Assert.False(page.FindByName<Button>("B2").IsEnabled);
-            });
+            Assert.Equal("10", Text(page, "Eink"));
+            Assert.StartsWith("x = ", Text(page, "SolutionLabel"));
+            Assert.Equal(x, double.Parse(Text(page, "SolutionLabel").Substring(4)));
+            Assert.False(page.FindByName<Button>("B1").IsEnabled);
+            Assert.False(page.FindByName<Button>("B2").IsEnabled);
+
+            // An answer that is no number counts as wrong.
+            page = Start();
+            Next(page);
+            page.FindByName<Entry>("Entry1").Text = "";
+            Click(page, "B2");
+            Assert.Equal("0", Text(page, "Eink"));
         }
 
         [Fact]
         public void GradeIsRightAnswersOutOfTheNumberOfExercises()
         {
-            Run(page =>
+            var page = Start();
+            page.FindByName<Entry>("Entry2").Text = "3";
+            var offsets = new[] { 0, 1, 0 };
+            var grades = new[] { 3.33, 3.33, 6.67 };
+            for (int i = 0; i < 3; i++)
             {
-                page.FindByName<Entry>("Entry2").Text = "3";
-                var offsets = new[] { 0, 1, 0 };
-                var grades = new[] { 3.33, 3.33, 6.67 };
-                for (int i = 0; i < 3; i++)
-                {
-                    var x = Next(page);
-                    Assert.Equal("", Text(page, "SolutionLabel"));
-                    Answer(page, Math.Round(x, 3) + offsets[i]);
+                var x = Next(page);
+                Assert.Equal("", Text(page, "SolutionLabel"));
+                Answer(page, Math.Round(x, 3) + offsets[i]);
 
-                    Assert.Equal(grades[i], double.Parse(Text(page, "Eink")));
-                    Assert.Equal(i < 2, page.FindByName<Button>("B1").IsEnabled);
-                }
-            });
+                Assert.Equal(grades[i], double.Parse(Text(page, "Eink")));
+                Assert.Equal(i < 2, page.FindByName<Button>("B1").IsEnabled);
+            }
+
+            // A number of exercises that is no whole number keeps the last one, 1 at the start.
+            page = Start();
+            page.FindByName<Entry>("Entry2").Text = "";
+            Answer(page, Math.Round(Next(page), 3));
+            Assert.Equal("10", Text(page, "Eink"));
+            Assert.False(page.FindByName<Button>("B1").IsEnabled);
         }
 
         [Fact]
         public void LockedButtonsKeepTheEquationAndCountAnAnswerOnce()
         {
-            Run(page =>
-            {
-                var x = Next(page);
-                var shown = Shown(page);
-                Click(page, "B1");
-                Assert.Equal(shown, Shown(page));
+            var page = Start();
+            var x = Next(page);
+            var shown = Shown(page);
+            Click(page, "B1");
+            Assert.Equal(shown, Shown(page));
 
-                Answer(page, Math.Round(x, 3));
-                Click(page, "B2");
-                Assert.Equal("10", Text(page, "Eink"));
-            });
+            Answer(page, Math.Round(x, 3));
+            Click(page, "B2");
+            Assert.Equal("10", Text(page, "Eink"));
         }
     }
 }
