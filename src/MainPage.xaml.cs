@@ -154,13 +154,13 @@ namespace jafna5
             }
             if (utkoma == rounded)
             {
-                // sjir svar verið rétt
+                // svarið er rétt
                 rettsv++;
             }
             else
             {
                 rettsv = rettsv;
-                // sjir sttv verið rng
+                // svarið er rangt
             }
 
             // The cast avoids integer division, so 3 correct out of 4 gives 7.5.
